@@ -50,7 +50,10 @@ namespace FractalMaker.Tests
 		public void CreateFigDrawsGen01()
 		{
 			Bitmap expected = FigFactory.CreateBitmap(new Gen_01(), new Render(5,10,10,5, 16, 10), 100, Width, Height, new ProgressBar());
-			AssertSame(expected, Click("mnCreateFig"));
+			Bitmap bmp = Click("mnCreateFig");
+			AssertSame(expected, bmp);
+			// 原点永不逃逸：n = 101，颜色按 255 取模
+			Assert.Equal(Color.FromArgb(515 % 255, 1015 % 255, 1626 % 255), bmp.GetPixel(Width / 2, Height / 2));
 		}
 
 		[Fact]
@@ -64,7 +67,10 @@ namespace FractalMaker.Tests
 		public void FlowerLineDrawsLine01AtQuarterScale()
 		{
 			Bitmap expected = FigFactory.CreateBitmap(new Line_01(), new Render(3,10,10,5, 20, 10), Width, Height, 0.25f, new ProgressBar());
-			AssertSame(expected, Click("mnFlowerLine"));
+			Bitmap bmp = Click("mnFlowerLine");
+			AssertSame(expected, bmp);
+			// 原点的相位为 0，距离 3.5，n = 3
+			Assert.Equal(Color.FromArgb(19, 35, 70), bmp.GetPixel(Width / 2, Height / 2));
 		}
 
 		[Fact]

@@ -26,6 +26,7 @@ namespace FractalMaker.Tests
 			Assert.Equal("1+2i", (a * b / b).ToString());
 			Assert.Equal("4+1i", (a + b).ToString());
 			Assert.Equal("-2+3i", (a - b).ToString());
+			Assert.Equal((float)Math.PI, new Complex(-1, 0).Phase);
 			Assert.Throws<DivideByZeroException>(() => a / Complex.Zero);
 			Assert.Throws<DivideByZeroException>(() => a / 0f);
 		}
