@@ -184,19 +184,16 @@ namespace FractalMaker
 		public byte GetRed(int n)
 		{
 			byte result = (byte)((n*A1+B1) % 255);
-			result = (byte)(result % 255);
 			return result;
 		}
 		public byte GetGreen(int n)
 		{
 			byte result = (byte)((n * A2 + B2) % 255);
-			result = (byte)(result % 255);
 			return result; 
 		}
 		public byte GetBlue(int n)
 		{
 			byte result = (byte)((n * A3 + B3) % 255);
-			result = (byte)(result % 255);
 			return result; 
 		}
 	}
