@@ -183,18 +183,15 @@ namespace FractalMaker
 
 		public byte GetRed(int n)
 		{
-			byte result = (byte)((n*A1+B1) % 255);
-			return result;
+			return (byte)((n*A1+B1) % 255);
 		}
 		public byte GetGreen(int n)
 		{
-			byte result = (byte)((n * A2 + B2) % 255);
-			return result; 
+			return (byte)((n * A2 + B2) % 255);
 		}
 		public byte GetBlue(int n)
 		{
-			byte result = (byte)((n * A3 + B3) % 255);
-			return result; 
+			return (byte)((n * A3 + B3) % 255);
 		}
 	}
 
